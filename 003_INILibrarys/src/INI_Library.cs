@@ -13,11 +13,7 @@ namespace INI_Librarys
         [DllImport("KERNEL32.DLL", EntryPoint = "GetPrivateProfileString", CharSet = CharSet.Auto)]
         private static extern int GetPrivateProfileString(string lpAppName, string lpKeyName, string lpDefault, StringBuilder lpReturnedString, int nSize, string lpFileName);
 
-        /// <summary>
-        /// Without a CharSet, the strings are marshaled as ANSI, while the two read functions use
-        /// CharSet.Auto.
-        /// </summary>
-        [DllImport("KERNEL32.DLL", EntryPoint = "WritePrivateProfileString")]
+        [DllImport("KERNEL32.DLL", EntryPoint = "WritePrivateProfileString", CharSet = CharSet.Auto)]
         private static extern int WritePrivateProfileString(string lpAppName, string lpKeyName, string lpString, string lpFileName);
 
         [DllImport("KERNEL32.DLL", EntryPoint = "GetPrivateProfileInt", CharSet = CharSet.Auto)]
