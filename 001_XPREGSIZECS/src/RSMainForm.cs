@@ -482,7 +482,7 @@ namespace XPREGSIZE_CS
             {
                 if (i <= 5)
                 {
-                    FileInfo ini = new FileInfo(BaseSystemDir + @"\config\" + REG_Items[i]);
+                    FileInfo ini = new FileInfo(BaseSystemDir + @"\config\" + REG_Items[i].Trim());
                     if (ini.Exists)
                     {
                         result[i] = ini.Length;
