@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using INI_Librarys;
 using XPREGSIZE_CS;
@@ -53,6 +55,74 @@ namespace Tests
             UI.Click(form, "btn_kb");
             UI.Click(form, "測定結果保存テキストToolStripMenuItem");
             Assert.Equal(UI.Get<TextBox>(form, "Result_Text").Text, File.ReadAllText(UI.Today(".txt")));
+        }
+
+        static ToolStripComboBox Choose(RSMainForm form, string csv)
+        {
+            UI.Click(form, "btn_update");
+            ToolStripComboBox box = UI.Get<ToolStripComboBox>(form, "DiffFileSelectBox");
+            box.SelectedIndex = box.Items.IndexOf(csv);
+            typeof(ToolStripComboBox).GetMethod("OnDropDownClosed", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(box, new object[] { EventArgs.Empty });
+            return box;
+        }
+
+        [Fact]
+        public void Snapshot_is_saved_listed_and_compared()
+        {
+            File.Delete(UI.Today(".csv"));
+            File.WriteAllText(Path.Combine(Application.StartupPath, "2000.01.01.csv"), "200,40,70,12000,3000,1000,1500,8,17818");
+            RSMainForm form = new RSMainForm();
+            UI.Click(form, "btn_kb");
+            UI.Click(form, "比較データ保存ToolStripMenuItem");
+            Assert.Equal("300,40,60,12000,3000,1000,1500,8,17908", File.ReadAllText(UI.Today(".csv")));
+            ToolStripComboBox box = Choose(form, "2000.01.01.csv");
+            Assert.Contains(Path.GetFileName(UI.Today(".csv")), box.Items.Cast<string>());
+            Assert.Equal(new[] { "Default 　/100/KB/前回より上昇", "SAM 　　　/0/KB/変化なし", "SECURITY　/-10/KB/前回より減少",
+                                 "Software　/0/KB/変化なし", "System　　/0/KB/変化なし", "UserDiff　/0/KB/変化なし",
+                                 "NTUSER　　/0/KB/変化なし", "UsrClass　/0/KB/変化なし", "差の合計/90/KB/" },
+                UI.Get<ListView>(form, "Result_Diff_List").Items.Cast<ListViewItem>()
+                    .Select(i => string.Join("/", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(c => c.Text))));
+        }
+
+        [Fact]
+        public void Snapshot_without_nine_values_is_refused()
+        {
+            File.WriteAllText(Path.Combine(Application.StartupPath, "2000.01.02.csv"), "1,2,3");
+            RSMainForm form = new RSMainForm();
+            bool shown = false;
+            UI.OnOpen(f => f != form, f => { shown = true; f.Close(); });
+            Choose(form, "2000.01.02.csv");
+            Assert.True(shown);
+            Assert.Empty(UI.Get<ListView>(form, "Result_Diff_List").Items);
+        }
+
+        [Fact]
+        public void Options_are_kept_and_Exit_saves_the_snapshot()
+        {
+            INI_Library.WriteINI("Options", "AutoSave", "False", ini);
+            INI_Library.WriteINI("Options", "AlignRight", "False", ini);
+            File.Delete(UI.Today(".csv"));
+            RSMainForm form = new RSMainForm();
+            bool closed = false;
+            UI.Run(form, () =>
+            {
+                UI.Click(form, "終了時に比較データ保存ToolStripMenuItem");
+                UI.Click(form, "数値は右寄せToolStripMenuItem");
+                UI.Click(form, "終了ToolStripMenuItem");
+                closed = !form.Visible;
+            });
+            Assert.True(closed);
+            Assert.Equal("True", INI_Library.ReadINI_String("Options", "AutoSave", "", 16, ini));
+            Assert.Equal("True", INI_Library.ReadINI_String("Options", "AlignRight", "", 16, ini));
+            Assert.Equal(9, File.ReadAllText(UI.Today(".csv")).Split(',').Length);
+
+            RSMainForm next = new RSMainForm();
+            // 閉じるときの上書き確認を出さないよう、読み込んだ後で今日のファイルを消す
+            UI.Run(next, () => File.Delete(UI.Today(".csv")));
+            Assert.True(UI.Get<ToolStripMenuItem>(next, "終了時に比較データ保存ToolStripMenuItem").Checked);
+            Assert.True(UI.Get<ToolStripMenuItem>(next, "数値は右寄せToolStripMenuItem").Checked);
+            Assert.Equal(HorizontalAlignment.Right, UI.Get<ListView>(next, "Result_Diff_List").Columns[1].TextAlign);
         }
     }
 }

@@ -159,6 +159,7 @@ namespace XPREGSIZE_CS
             this.終了ToolStripMenuItem.Name = "終了ToolStripMenuItem";
             this.終了ToolStripMenuItem.Size = new Size(179, 22);
             this.終了ToolStripMenuItem.Text = "終了";
+            this.終了ToolStripMenuItem.Click += new EventHandler(this.終了ToolStripMenuItem_Click);
             // 
             // オプションOToolStripMenuItem
             // 
@@ -883,6 +884,11 @@ namespace XPREGSIZE_CS
                 WRITER.Write(Result_Text.Text);
                 WRITER.Close();
             }
+        }
+
+        private void 終了ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            this.Close();
         }
 
         private void ヘルプToolStripMenuItem_Click(object sender, EventArgs e)
