@@ -36,11 +36,6 @@ int GetPrivateProfileString(const char *lpAppName, const char *lpKeyName, const 
     char *value = get_value(lpAppName, lpKeyName, lpFileName);
     const char *src = value ? value : (lpDefault ? lpDefault : "");
     size_t n = strlen(src);
-    if (nSize <= 0)
-    {
-        g_free(value);
-        return 0;
-    }
     if (n > (size_t)nSize - 1)
     {
         n = nSize - 1;
