@@ -15,8 +15,8 @@ namespace Tests
 
         public RSMainFormTests()
         {
-            // Default, SAM, SECURITY, Software, System, UserDiff, NTUSER, UsrClass (bytes)
-            UI.Hives(300000, 40000, 60000, 12000000, 3000000, 1000000, 1500000, 8000);
+            // Default, SAM, SECURITY, Software, System, UserDiff, NTUSER, UsrClass of LocalService and of the user (bytes)
+            UI.Hives(300000, 40000, 60000, 12000000, 3000000, 1000000, 1500000, 8000, 2000);
         }
 
         [Fact]
@@ -35,7 +35,7 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData("btn_kb", "KB", "300/40/60/12,000/3,000/1,000/1,500/8/17,908")]
+        [InlineData("btn_kb", "KB", "300/40/60/12,000/3,000/1,000/1,500/10/17,910")]
         [InlineData("btn_mb", "MB", "0.30/0.04/0.06/12.00/3.00/1.00/1.50/0.01/17.91")]
         public void Measures_each_hive_and_the_total(string button, string unit, string expected)
         {
@@ -71,11 +71,11 @@ namespace Tests
         public void Snapshot_is_saved_listed_and_compared()
         {
             File.Delete(UI.Today(".csv"));
-            File.WriteAllText(Path.Combine(Application.StartupPath, "2000.01.01.csv"), "200,40,70,12000,3000,1000,1500,8,17818");
+            File.WriteAllText(Path.Combine(Application.StartupPath, "2000.01.01.csv"), "200,40,70,12000,3000,1000,1500,10,17820");
             RSMainForm form = new RSMainForm();
             UI.Click(form, "btn_kb");
             UI.Click(form, "比較データ保存ToolStripMenuItem");
-            Assert.Equal("300,40,60,12000,3000,1000,1500,8,17908", File.ReadAllText(UI.Today(".csv")));
+            Assert.Equal("300,40,60,12000,3000,1000,1500,10,17910", File.ReadAllText(UI.Today(".csv")));
             ToolStripComboBox box = Choose(form, "2000.01.01.csv");
             Assert.Contains(Path.GetFileName(UI.Today(".csv")), box.Items.Cast<string>());
             Assert.Equal(new[] { "Default 　/100/KB/前回より上昇", "SAM 　　　/0/KB/変化なし", "SECURITY　/-10/KB/前回より減少",
@@ -85,14 +85,16 @@ namespace Tests
                     .Select(i => string.Join("/", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(c => c.Text))));
         }
 
-        [Fact]
-        public void Snapshot_without_nine_values_is_refused()
+        [Theory]
+        [InlineData("2000.01.02.csv", "1,2,3")]
+        [InlineData("2000.01.03.csv", "a,b,c,d,e,f,g,h,i")]
+        public void Snapshot_without_nine_values_is_refused(string csv, string values)
         {
-            File.WriteAllText(Path.Combine(Application.StartupPath, "2000.01.02.csv"), "1,2,3");
+            File.WriteAllText(Path.Combine(Application.StartupPath, csv), values);
             RSMainForm form = new RSMainForm();
             bool shown = false;
             UI.OnOpen(f => f != form, f => { shown = true; f.Close(); });
-            Choose(form, "2000.01.02.csv");
+            Choose(form, csv);
             Assert.True(shown);
             Assert.Empty(UI.Get<ListView>(form, "Result_Diff_List").Items);
         }

@@ -68,7 +68,7 @@ namespace Tests
             Get<ToolStripItem>(o, name).PerformClick();
         }
 
-        // 測る対象のハイブ: /config の六つと、%SystemDrive% 以下の NTUSER.DAT と UsrClass.dat
+        // 測る対象のハイブ: /config の六つと、%SystemDrive% 以下の NTUSER.DAT、LocalService と今のユーザーの UsrClass.dat
         public static void Hives(params long[] bytes)
         {
             string drive = Path.Combine(Path.GetTempPath(), "xpdrive");
@@ -77,7 +77,8 @@ namespace Tests
             string[] paths = new[] { "Default", "SAM", "SECURITY", "Software", "System", "UserDiff" }
                 .Select(n => "/config/" + n)
                 .Concat(new[] { profiles + "/Tester/NTUSER.DAT",
-                                profiles + "/LocalService/Local Settings/Application Data/Microsoft/Windows/UsrClass.dat" })
+                                profiles + "/LocalService/Local Settings/Application Data/Microsoft/Windows/UsrClass.dat",
+                                profiles + "/" + Environment.UserName + "/Local Settings/Application Data/Microsoft/Windows/UsrClass.dat" })
                 .ToArray();
             for (int i = 0; i < paths.Length; i++)
             {

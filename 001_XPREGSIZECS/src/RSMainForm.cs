@@ -521,7 +521,7 @@ namespace XPREGSIZE_CS
                     //UsrClass
                     string[] UsrClass = { BaseProfileDir + @"\LocalService\Local Settings\Application Data\Microsoft\Windows\UsrClass.dat",
                                           BaseProfileDir + @"\NetworkService\Local Settings\Application Data\Microsoft\Windows\UsrClass.dat",
-                                          BaseProfileDir + @"\Local Settings\Application Data\Microsoft\Windows\UsrClass.dat"};
+                                          BaseProfileDir + "\\" + Environment.UserName + @"\Local Settings\Application Data\Microsoft\Windows\UsrClass.dat"};
                     long _UsrClass = 0;
                     foreach (string Reg in UsrClass)
                     {
@@ -780,8 +780,8 @@ namespace XPREGSIZE_CS
                 csventer.Close();
 
 
-                //9項目分なければ
-                if (csvs.Length != 9)
+                //9項目分の数値がなければ
+                if (csvs.Length != 9 || !Array.TrueForAll(csvs, v => Decimal.TryParse(v, out _)))
                 {
                     MessageBox.Show("比較用データの要素数が一致しません、壊れています", this.Text);
                     return;
