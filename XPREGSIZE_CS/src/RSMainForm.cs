@@ -483,10 +483,10 @@ namespace XPREGSIZE_CS
             {
                 if (i <= 5)
                 {
-                    FileInfo ini = new FileInfo(BaseSystemDir + @"\config\" + REG_Items[i].Trim());
-                    if (ini.Exists)
+                    FileInfo hive = new FileInfo(BaseSystemDir + @"\config\" + REG_Items[i].Trim());
+                    if (hive.Exists)
                     {
-                        result[i] = ini.Length;
+                        result[i] = hive.Length;
                     }
                 }
                 else if (i == (result.Length - 1))
@@ -525,10 +525,10 @@ namespace XPREGSIZE_CS
                     long _UsrClass = 0;
                     foreach (string Reg in UsrClass)
                     {
-                        FileInfo ini = new FileInfo(Reg);
-                        if (ini.Exists)
+                        FileInfo hive = new FileInfo(Reg);
+                        if (hive.Exists)
                         {
-                            _UsrClass += ini.Length;
+                            _UsrClass += hive.Length;
                         }
                     }
                     result[i] = _UsrClass;
@@ -690,22 +690,22 @@ namespace XPREGSIZE_CS
         private void SaveCSV()
         {
             string csvs = "";
-            foreach (decimal Unsed in NonFormatData)
+            foreach (decimal value in NonFormatData)
             {
-                csvs += Unsed + ",";
+                csvs += value + ",";
             }
 
             //最後に足された「,」を消す
             csvs = csvs.Substring(0, csvs.Length - 1);
 
-            string item = Application.StartupPath + "\\" + DateTime.Now.ToString("yyyy.MM.dd") + ".csv";
+            string fileName = Application.StartupPath + "\\" + DateTime.Now.ToString("yyyy.MM.dd") + ".csv";
             StreamWriter csvWRITER;
-            if (File.Exists(item))
+            if (File.Exists(fileName))
             {
                 if (MessageBox.Show("すでに今日の”比較”用ファイルが存在します、上書きしますか？", this.Text, MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
                     //上書き保存
-                    csvWRITER = new StreamWriter(item, false);
+                    csvWRITER = new StreamWriter(fileName, false);
                     csvWRITER.Write(csvs);
                     csvWRITER.Close();
                     return;
@@ -714,7 +714,7 @@ namespace XPREGSIZE_CS
             else
             {
                 //新規保存
-                csvWRITER = new StreamWriter(item, false);
+                csvWRITER = new StreamWriter(fileName, false);
                 csvWRITER.Write(csvs);
                 csvWRITER.Close();
             }
@@ -775,9 +775,9 @@ namespace XPREGSIZE_CS
             if (DiffFileSelectBox.SelectedIndex != -1)
             {
                 //csvファイルを持ってきたあと
-                StreamReader csventer = new StreamReader(Application.StartupPath + "\\" + DiffFileSelectBox.Items[DiffFileSelectBox.SelectedIndex].ToString());
-                string[] csvs = csventer.ReadToEnd().Split(',');
-                csventer.Close();
+                StreamReader csvReader = new StreamReader(Application.StartupPath + "\\" + DiffFileSelectBox.Items[DiffFileSelectBox.SelectedIndex].ToString());
+                string[] csvs = csvReader.ReadToEnd().Split(',');
+                csvReader.Close();
 
 
                 //9項目分の数値がなければ
@@ -852,9 +852,9 @@ namespace XPREGSIZE_CS
             DiffFileSelectBox.Items.Clear();
             // Every .csv in the startup folder is offered as a snapshot, by file name only. The
             // drop-down handler rebuilds the path from the same folder.
-            foreach (string Unsed in Directory.GetFiles(Application.StartupPath, "*.csv"))
+            foreach (string csvFile in Directory.GetFiles(Application.StartupPath, "*.csv"))
             {
-                DiffFileSelectBox.Items.Add(Path.GetFileName(Unsed));
+                DiffFileSelectBox.Items.Add(Path.GetFileName(csvFile));
             }
         }
 
@@ -866,13 +866,13 @@ namespace XPREGSIZE_CS
         private void 測定結果保存テキストToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // Like the snapshot, the text summary gets one file per day, named by date.
-            string item = Application.StartupPath + "\\" + DateTime.Now.ToString("yyyy.MM.dd") + ".txt";
-            if (File.Exists(item))
+            string fileName = Application.StartupPath + "\\" + DateTime.Now.ToString("yyyy.MM.dd") + ".txt";
+            if (File.Exists(fileName))
             {
                 if (MessageBox.Show("すでに今日の”測定結果”のファイルが存在します、上書きしますか？", this.Text, MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
                     //上書き保存
-                    StreamWriter WRITER = new StreamWriter(item);
+                    StreamWriter WRITER = new StreamWriter(fileName);
                     WRITER.Write(Result_Text.Text);
                     WRITER.Close();
                 }
@@ -880,7 +880,7 @@ namespace XPREGSIZE_CS
             else
             {
                 //新規保存
-                StreamWriter WRITER = new StreamWriter(item);
+                StreamWriter WRITER = new StreamWriter(fileName);
                 WRITER.Write(Result_Text.Text);
                 WRITER.Close();
             }
