@@ -495,7 +495,7 @@ namespace XPREGSIZE_CS
                     // order. Moving the total earlier in REG_Items would make it sum zeros.
                     for (int k = 0; k < (result.Length - 1); k++)
                     {
-                        result[8] += result[k];
+                        result[i] += result[k];
                     }
                 }
                 else if (i == 6)
@@ -725,17 +725,16 @@ namespace XPREGSIZE_CS
         /// </summary>
         private void 終了時に比較データ保存ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            bool _right = true;
-            bool _left = 終了時に比較データ保存ToolStripMenuItem.Checked;
+            bool wasChecked = 終了時に比較データ保存ToolStripMenuItem.Checked;
 
-            if (!_left)
+            if (!wasChecked)
             {
-                終了時に比較データ保存ToolStripMenuItem.Checked = _right;
+                終了時に比較データ保存ToolStripMenuItem.Checked = true;
 
             }
-            else if (_left == _right)
+            else
             {
-                終了時に比較データ保存ToolStripMenuItem.Checked = !_left;
+                終了時に比較データ保存ToolStripMenuItem.Checked = !wasChecked;
             }
         }
 
@@ -744,19 +743,18 @@ namespace XPREGSIZE_CS
         /// </summary>
         private void 数値は右寄せToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            bool _right = true;
-            bool _left = 数値は右寄せToolStripMenuItem.Checked;
+            bool wasChecked = 数値は右寄せToolStripMenuItem.Checked;
 
-            if (!_left)
+            if (!wasChecked)
             {
-                数値は右寄せToolStripMenuItem.Checked = _right;
+                数値は右寄せToolStripMenuItem.Checked = true;
                 Result_List.Columns[1].TextAlign = HorizontalAlignment.Right;
                 Result_Diff_List.Columns[1].TextAlign = HorizontalAlignment.Right;
                 return;
             }
-            else if (_left == _right)
+            else
             {
-                数値は右寄せToolStripMenuItem.Checked = !_left;
+                数値は右寄せToolStripMenuItem.Checked = !wasChecked;
                 Result_List.Columns[1].TextAlign = HorizontalAlignment.Left;
                 Result_Diff_List.Columns[1].TextAlign = HorizontalAlignment.Left;
                 return;
@@ -800,7 +798,7 @@ namespace XPREGSIZE_CS
                     {
                         for (int j = 0; j < REG_Items.Length - 1; j++)
                         {
-                            noneformat[8] += noneformat[j];
+                            noneformat[i] += noneformat[j];
                         }
                     }
                     else
